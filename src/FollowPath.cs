@@ -123,6 +123,8 @@ public class FollowPath : MonoBehaviour
 	IEnumerator waitForDayScene()
 	{
 		yield return new WaitForSeconds (FadedObjClip.length);
+		// The story is over: later levels of 21-50 load City from the loading screen.
+		TheGameController.instance.SetMissionTwoPref (2);
 		UnityEngine.SceneManagement.SceneManager.LoadScene ("City");
 	}
 

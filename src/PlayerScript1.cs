@@ -74,6 +74,7 @@ public class PlayerScript1 : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.05f);
 		PlayerPrefs.SetInt ("target", i);
+		findPath = true;
 		find = false;
 	}
 
