@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -60,13 +59,7 @@ public abstract class GameTest
 	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 	protected static bool State(Animator animator, string state) => animator.GetCurrentAnimatorStateInfo(0).IsName(state);
 
-	protected static T Field<T>(object target, string name)
-	{
-		FieldInfo f = null;
-		for (Type t = target.GetType(); f == null; t = t.BaseType)
-			f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-		return (T)f.GetValue(target);
-	}
+	protected static T Field<T>(object target, string name) => (T)Scenes.Field(target, name).GetValue(target);
 
 	protected static void Press(KeyCode key)
 	{
