@@ -96,7 +96,6 @@ public static class Program
 			{
 				Console.WriteLine("Mission: " + click.TotalEnemyText.text + "; reward " + click.RewardAmountText.text);
 				LevelManager.instance.LoadLevel();
-				step = -1000;
 			}
 			step++;
 		}

@@ -26,10 +26,7 @@ public abstract class GameTest
 	protected static void Open(string scene, int level = 1)
 	{
 		SceneManager.sceneLoaded += (s, m) => Scenes.Build(s.name);
-		Scenes.Add<TheGameController>(Scenes.Root("TheGameController"));
-		Scenes.Add<InterstitialAdForPlay>(Scenes.Root("InterstitialAdForPlay"));
-		Scenes.Add<InterstitialdForLvlClick>(Scenes.Root("InterstitialdForLvlClick"));
-		Scenes.Add<BannerAdScript>(Scenes.Root("BannerAdScript"));
+		Scenes.Kept();
 		Scenes.Wake();
 		TheGameController.instance.LevelNumber = level;
 		SceneManager.Open(scene);

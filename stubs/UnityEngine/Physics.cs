@@ -87,13 +87,14 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> all = Colliders();
-			foreach (Rigidbody body in all.Select(c => c.attachedRigidbody).Where(b => b != null && !b.isKinematic).Distinct().ToList())
+			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
+			foreach (Rigidbody body in bodyOf.Values.Where(b => b != null && !b.isKinematic).Distinct().ToList())
 			{
 				float distance = (body.velocity * dt).magnitude;
 				if (distance == 0) continue;
 				Vector3 dir = body.velocity.normalized;
-				foreach (Collider own in all.Where(c => c.attachedRigidbody == body && !c.isTrigger))
-					foreach (Collider other in all.Where(c => c.attachedRigidbody != body && !c.isTrigger && !touching.Contains(Key(own, c))))
+				foreach (Collider own in all.Where(c => bodyOf[c] == body && !c.isTrigger))
+					foreach (Collider other in all.Where(c => bodyOf[c] != body && !c.isTrigger && !touching.Contains(Key(own, c))))
 					{
 						float t = RaySphere(own.center, dir, other.center, own.radius + other.radius);
 						if (t >= 0 && t < distance) distance = t;
@@ -101,11 +102,12 @@ namespace UnityEngine
 				body.transform.position += dir * distance;
 			}
 			all = Colliders();
+			bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = bodyOf[a], rb = bodyOf[b];
 					var key = Key(a, b);
 					if (ra == rb || Vector3.Distance(a.center, b.center) > a.radius + b.radius + 1e-3f) { touching.Remove(key); continue; }
 					if (!touching.Add(key)) continue;
