@@ -147,6 +147,9 @@ public class RuleTests : GameTest
 		Assert.False(last.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
 		Run(1);
 		Assert.True(last.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
+		// The bullet's side hears the hit first, so the body's HeadShoot sees the first hit and does not dissolve.
+		Run(4);
+		Assert.True(last);
 		AimAt(Torso(last).position);
 		Press(KeyCode.Space);
 		Assert.True(RunUntil(() => Kills == 1, 1));

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not Unity's code): physics on spheres. Every collider is a sphere
 // round its transform. Each fixed step moves the non-kinematic rigidbodies by their velocity, swept
 // so that a fast body stops at the first collider in its way, then tells both objects, once, when
-// two colliders come to touch (at least one with a rigidbody, and not the same one). No gravity.
+// two colliders come to touch (at least one with a rigidbody, and not the same one): first the side
+// whose body the step moved, then the side it hit. No gravity.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -88,10 +89,12 @@ namespace UnityEngine
 		{
 			List<Collider> all = Colliders();
 			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
+			var moved = new HashSet<Rigidbody>();
 			foreach (Rigidbody body in bodyOf.Values.Where(b => b != null && !b.isKinematic).Distinct().ToList())
 			{
 				float distance = (body.velocity * dt).magnitude;
 				if (distance == 0) continue;
+				moved.Add(body);
 				Vector3 dir = body.velocity.normalized;
 				foreach (Collider own in all.Where(c => bodyOf[c] == body && !c.isTrigger))
 					foreach (Collider other in all.Where(c => bodyOf[c] != body && !c.isTrigger && !touching.Contains(Key(own, c))))
@@ -111,6 +114,7 @@ namespace UnityEngine
 					var key = Key(a, b);
 					if (ra == rb || Vector3.Distance(a.center, b.center) > a.radius + b.radius + 1e-3f) { touching.Remove(key); continue; }
 					if (!touching.Add(key)) continue;
+					if (moved.Contains(rb) && !moved.Contains(ra)) (a, b) = (b, a);
 					if (a.isTrigger || b.isTrigger) { Tell(a, "OnTriggerEnter", b); Tell(b, "OnTriggerEnter", a); }
 					else { Tell(a, "OnCollisionEnter", new Collision { collider = b }); Tell(b, "OnCollisionEnter", new Collision { collider = a }); }
 				}
