@@ -17,14 +17,17 @@ public class Spawner21To50 : MonoBehaviour
 		instance = this;
 	}
 
-	// The level's enemy count, from LevelManager, each at a run speed in the level's range.
+	// The level's enemy count, from LevelManager, each at a run speed in the level's range and
+	// named with its spawn number, as EnemyChase keeps its villager under its name.
 	void Start()
 	{
 		for (int i = 0; i < LevelManager.instance.TotalEnemy; i++) 
 		{
 			Transform point = SpawnPoints [i % SpawnPoints.Length];
 			GameObject zombie = Instantiate (ZombiePrefabs [Random.Range (0, ZombiePrefabs.Length)], point.position, point.rotation);
+			zombie.name += i;
 			zombie.GetComponent<EnemyChase> ().runSpeed = Random.Range (LevelManager.instance.MinEnemyRunSpeed, LevelManager.instance.MaxEnemyRunSpeed);
+			zombie.GetComponent<EnemyChase> ().myNavMeshAgent.speed = zombie.GetComponent<EnemyChase> ().runSpeed;
 			zombie.GetComponent<EnemyChase> ().Enbl ();
 		}
 	}

@@ -222,11 +222,24 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void A_dead_villager_is_removed_and_its_zombies_pick_another_after_five_seconds()
+	public void City_zombies_without_villagers_run_at_their_own_speed()
 	{
+		OpenLevel("City", 47);
+		EnemyChase[] zombies = GameObject.FindGameObjectsWithTag("Zombie").Select(z => z.GetComponent<EnemyChase>()).ToArray();
+		Assert.All(zombies, z => Assert.InRange(z.myNavMeshAgent.speed, 2, 3));
+		Assert.All(zombies, z => Assert.Equal(z.runSpeed, z.myNavMeshAgent.speed));
+	}
+
+	[Fact]
+	public void A_dead_villager_is_removed_and_only_its_zombies_pick_another_after_five_seconds()
+	{
+		// A seed where the first zombie chases villager 1 and the others villager 0.
+		UnityEngine.Random.InitState(3);
 		OpenLevel("City", 35);
 		Spawner21To50 spawner = Spawner21To50.instance;
-		GameObject villager = spawner.Villagers[PlayerPrefs.GetInt("zombie(Clone)")];
+		EnemyChase[] zombies = GameObject.FindGameObjectsWithTag("Zombie").Select(z => z.GetComponent<EnemyChase>()).ToArray();
+		GameObject villager = spawner.Villagers[1];
+		Assert.Equal(new[] { 1, 0, 0 }, zombies.Select(z => PlayerPrefs.GetInt(z.name)));
 		Animation animation = villager.GetComponent<Animation>();
 		Collider body = villager.GetComponent<Collider>();
 		for (int i = 0; i < 4; i++) villager.GetComponent<HumanHealth>().HealthCount();
@@ -234,9 +247,9 @@ public class RuleTests : GameTest
 		Assert.True(animation.IsPlaying("die"));
 		Assert.False(body.enabled);
 		Assert.Single(spawner.Villagers);
-		EnemyChase zombie = Zombie().GetComponent<EnemyChase>();
-		Assert.False(zombie.enabled);
+		Assert.Equal(new[] { false, true, true }, zombies.Select(z => z.enabled));
 		Run(5.1f);
+		EnemyChase zombie = zombies[0];
 		Assert.True(zombie.enabled);
 		Assert.True(zombie.GetComponent<Animation>().IsPlaying("walk"));
 		Run(0.5f);
