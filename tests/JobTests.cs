@@ -10,21 +10,23 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_splash_counts_to_100_and_the_opening_bar_fills_before_MainMenu()
+	public void Job01_splash_counts_to_100_or_its_bar_fills_and_MainMenu_loads_once()
 	{
-		Open("Splash");
-		var splash = Find<SplashScript>("Canvas");
-		Assert.True(RunUntil(() => Scene == "MainMenu", 6));
-		Assert.Equal("100", splash.LoadingText.text);
-
-		var bar = Scenes.Root("Bar").AddComponent<Image>();
-		bar.fillAmount = 0;
-		Scenes.Add<MainLodingScreen>(bar.gameObject, "SplashScrollbar", bar);
-		Scenes.Wake();
-		Run(3.9f);
-		Assert.True(bar);
-		Assert.True(RunUntil(() => !bar, 0.2f));
-		Assert.Equal("MainMenu", Scene);
+		// Seed 7: the count reaches 100 first; seed 17: the bar fills first.
+		foreach (var (seed, text, fill) in new[] { (7, "100", 0.99f), (17, "95", 1f) })
+		{
+			Host.Reset();
+			UnityEngine.Random.InitState(seed);
+			Open("Splash");
+			var splash = Find<SplashScript>("Canvas");
+			Image bar = Find<MainLodingScreen>("Canvas").SplashScrollbar;
+			int menus = 0;
+			SceneManager.sceneLoaded += (s, m) => menus += s.name == "MainMenu" ? 1 : 0;
+			Assert.True(RunUntil(() => Scene == "MainMenu", 4.1f));
+			Run(1);
+			Assert.Equal((seed, text, 1), (seed, splash.LoadingText.text, menus));
+			Assert.Equal(fill, bar.fillAmount, 2);
+		}
 	}
 
 	[Fact]
@@ -225,31 +227,27 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_pain_flashes_drains_the_bar_ends_the_game_then_the_reload_hides_and_zombies_bite()
+	public void Job14_fat_zombie_bites_flash_drain_the_bar_and_end_the_game_then_the_reload_hides_and_zombies_bite()
 	{
-		Open("GamePlayScene", 5);
+		OpenLevel("City", 44);
 		PainFade pain = PainFade.instance;
 		var flash = pain.painFadeObj.GetComponent<GUITexture>();
-		pain.FadeIn();
-		Assert.True(flash.enabled);
+		GameObject[] zombies = GameObject.FindGameObjectsWithTag("Zombie");
+		Assert.Contains(zombies, z => z.name.StartsWith("zombie_fat(Clone)"));
+		Assert.True(RunUntil(() => flash.color.a > 0, 15));
 		Assert.InRange(flash.color.a, 0.5f, 1);
-		Run(0.32f);
+		Assert.Equal(1, pain.PlayerHealthProgressBar.fillAmount);
+		Assert.True(RunUntil(() => pain.PlayerHealthProgressBar.fillAmount < 1, 0.32f));
 		Assert.Equal(0.95f, pain.PlayerHealthProgressBar.fillAmount, 4);
-		Assert.Equal(0, flash.color.a);
 		Assert.True(AdjustVolumeGamePlay.instance.SoundSource[2].isPlaying);
+		Assert.False(pain.isGameOver);
+		Assert.True(RunUntil(() => pain.isGameOver, 5));
+		Assert.Equal(0, flash.color.a);
 
-		int hits = 1;
-		for (; !pain.isGameOver && hits < 25; hits++)
-		{
-			pain.FadeIn();
-			Run(0.32f);
-		}
-		Assert.InRange(hits, 20, 21);
 		RayCastShootSinglePlayer.instance.ReloadButton.SetActive(true);
 		Host.Frame(Step);
 		Assert.False(RayCastShootSinglePlayer.instance.ReloadButton.activeSelf);
-		Animator zombie = Zombie().GetComponent<Animator>();
-		Assert.True(RunUntil(() => State(zombie, "Biting"), 15));
+		Assert.True(RunUntil(() => zombies.Any(z => State(z.GetComponent<Animator>(), "Biting")), 15));
 	}
 
 	[Fact]

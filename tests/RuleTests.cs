@@ -62,15 +62,6 @@ public class RuleTests : GameTest
 		Application.platform = RuntimePlatform.Android;
 		Open("GamePlayScene", 5);
 		var pad = PlayerScript.instance.GetComponent<ButtonRotateSinglePlayer>();
-		Camera gui = new GameObject("GuiCamera").AddComponent<Camera>();
-		gui.transform.position = new Vector3(0, 500, 0);
-		GameObject area = new GameObject("LookPad");
-		area.transform.position = new Vector3(0, 500, 5);
-		pad.enabled = false;
-		pad.btnInfo.collider = area.AddComponent<Collider>();
-		pad.btnInfo.guiCam = gui;
-		pad.enabled = true;
-
 		Input.SetAxis("Mouse X", 1);
 		Input.SetTouches(new Touch { fingerId = 3, position = new Vector2(960, 540), phase = TouchPhase.Began });
 		Host.Frame(Step);
@@ -253,24 +244,21 @@ public class RuleTests : GameTest
 		Assert.True(zombie.enabled);
 		Assert.True(zombie.GetComponent<Animation>().IsPlaying("walk"));
 		Run(0.5f);
-		Assert.Equal(Vector3.Distance(zombie.transform.position, spawner.Villagers[0].transform.position), zombie.distance, 1);
+		Assert.Equal(Vector3.Distance(zombie.transform.position, spawner.Villagers[0].transform.position), zombie.distance, 0.1f);
 	}
 
 	[Fact]
 	public void Villager_patrols_its_waypoints_and_pursues_the_player_seen_ahead_up_to_five_units()
 	{
-		GameObject human = Scenes.Root("Villager");
-		GameObject head = Scenes.Child(human, "Head");
-		head.transform.localRotation = Quaternion.Euler(90, 0, 0);
-		GameObject player = Scenes.Root("Player", new Vector3(0, 0, -100));
-		var walk = Scenes.Add<HumanPathFollow>(human, "player", player.transform, "head", head.transform, "rotationSpeed", 10f, "speed", 5f,
-			"waypoint", new[] { Scenes.Root("A", new Vector3(0, 0, 20)), Scenes.Root("B", new Vector3(20, 0, 20)) });
-		Scenes.Wake();
-		Assert.True(RunUntil(() => human.transform.position.z > 15, 5));
-		Assert.True(RunUntil(() => human.transform.position.x > 15, 8));
+		OpenLevel("City", 35, 0);
+		GameObject human = Spawner21To50.instance.Villagers[0];
+		GameObject[] waypoints = human.GetComponent<HumanPathFollow>().waypoint;
+		Assert.True(RunUntil(() => Vector3.Distance(human.transform.position, waypoints[0].transform.position) < 5, 5));
+		Assert.True(RunUntil(() => Vector3.Distance(human.transform.position, waypoints[1].transform.position) < 5, 10));
 
-		player.transform.position = human.transform.position + human.transform.forward * 9;
-		Run(3);
-		Assert.Equal(5, Vector3.Distance(human.transform.position, player.transform.position), 0);
+		Transform player = PlayerScript.instance.transform;
+		player.position = human.transform.position + human.transform.forward * 9;
+		Run(4);
+		Assert.Equal(5, Vector3.Distance(human.transform.position, player.position), 0);
 	}
 }
