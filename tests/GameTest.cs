@@ -93,6 +93,9 @@ public abstract class GameTest
 		return zombie;
 	}
 
+	/// <summary>Every zombie's EnemyChase, in the order the zombies were made.</summary>
+	protected static EnemyChase[] Chasers() => Array.ConvertAll(GameObject.FindGameObjectsWithTag("Zombie"), z => z.GetComponent<EnemyChase>());
+
 	protected static Transform Head(GameObject zombie) => zombie.transform.GetChild(0);
 	protected static Transform Torso(GameObject zombie) => zombie.transform.GetChild(1).GetChild(0);
 	protected static int Kills => GameplayController.instance.EnemyDieCounter;

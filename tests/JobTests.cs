@@ -210,7 +210,7 @@ public class JobTests : GameTest
 	public void Job13_hostage_zombies_spawn_in_the_speed_range_and_bite_a_villager()
 	{
 		OpenLevel("City", 35);
-		EnemyChase[] zombies = GameObject.FindGameObjectsWithTag("Zombie").Select(z => z.GetComponent<EnemyChase>()).ToArray();
+		EnemyChase[] zombies = Chasers();
 		Assert.Equal(3, zombies.Length);
 		Assert.All(zombies, z => Assert.InRange(z.runSpeed, 2, 3));
 		Assert.All(zombies, z => Assert.Equal(z.runSpeed, z.myNavMeshAgent.speed));

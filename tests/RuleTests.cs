@@ -216,7 +216,7 @@ public class RuleTests : GameTest
 	public void City_zombies_without_villagers_run_at_their_own_speed()
 	{
 		OpenLevel("City", 47);
-		EnemyChase[] zombies = GameObject.FindGameObjectsWithTag("Zombie").Select(z => z.GetComponent<EnemyChase>()).ToArray();
+		EnemyChase[] zombies = Chasers();
 		Assert.All(zombies, z => Assert.InRange(z.myNavMeshAgent.speed, 2, 3));
 		Assert.All(zombies, z => Assert.Equal(z.runSpeed, z.myNavMeshAgent.speed));
 	}
@@ -228,7 +228,7 @@ public class RuleTests : GameTest
 		UnityEngine.Random.InitState(3);
 		OpenLevel("City", 35);
 		Spawner21To50 spawner = Spawner21To50.instance;
-		EnemyChase[] zombies = GameObject.FindGameObjectsWithTag("Zombie").Select(z => z.GetComponent<EnemyChase>()).ToArray();
+		EnemyChase[] zombies = Chasers();
 		GameObject villager = spawner.Villagers[1];
 		Assert.Equal(new[] { 1, 0, 0 }, zombies.Select(z => PlayerPrefs.GetInt(z.name)));
 		Animation animation = villager.GetComponent<Animation>();
