@@ -47,9 +47,9 @@ public class Bounce : MonoBehaviour
 		if(target.tag == "lastpoint")
 		{
 			Move = true;
-			// Re-anchoring here keeps the oscillation centred on the trigger point rather than
-			// jumping back.
-			startPosition = this.transform.position;
+			// Re-anchoring here, less the current sine offset, keeps the oscillation centred where
+			// it is rather than jumping.
+			startPosition = this.transform.position - MoveVector*(MoveRange*Mathf.Sin(Time.timeSinceLevelLoad * MoveSpeed));
 			StartCoroutine (waitForSpawnBox ());
 		}
 

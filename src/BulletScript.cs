@@ -55,11 +55,12 @@ public class BulletScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Tag checks are separate ifs, not else-ifs. This is fine because a collider has only one tag,
-    /// but several branches also retag colliders, so order matters if the tags are ever changed.
+    /// Tag checks are separate ifs, not else-ifs. Kill branches retag the body's colliders, so the
+    /// dead-body check reads the tag the collider had when it was hit.
     /// </summary>
     void OnCollisionEnter(Collision target)
     {
+        string hitTag = target.gameObject.tag;
         if (target.gameObject.tag == "Head")
         {
             // Out of range, a headshot does nothing to the enemy. The bullet only stops and
@@ -519,7 +520,7 @@ public class BulletScript : MonoBehaviour
         }
         // Hits on an already-dead enemy only spawn blood. The bullet is destroyed right away, with
         // no 2 s wait and no BulletCamera handling.
-        if (target.gameObject.tag == "crackzombie")
+        if (hitTag == "crackzombie")
         {
             GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
             blood.transform.SetParent(target.transform);

@@ -42,6 +42,11 @@ public class LevelManager : MonoBehaviour
 			PlayerPrefs.SetInt ("FirstTime", 1);
 		}
 
+		// A copy kept from an earlier visit holds the old scene's objects, so the new one replaces it.
+		if (instance != null)
+		{
+			Destroy (instance.gameObject);
+		}
 		instance = this;
 		// The instance survives scene loads, so LevelClickContoller can set its values here and
 		// later scenes can read them.

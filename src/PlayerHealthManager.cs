@@ -14,11 +14,11 @@ public class PlayerHealthManager : MonoBehaviour {
             // 100 minus 30 leaves 70, which shows as 60.
             if ( hitPoint >= 75f ) {
                 healthTxt.text = "90";
-            } else if ( hitPoint <= 74f && hitPoint >= 50f ) {
+            } else if ( hitPoint < 75f && hitPoint >= 50f ) {
                 healthTxt.text = "60";
-            } else if ( hitPoint <= 49f && hitPoint >= 25f ) {
+            } else if ( hitPoint < 50f && hitPoint >= 25f ) {
                 healthTxt.text = "45";
-            } else if ( hitPoint <= 24f ) {
+            } else if ( hitPoint < 25f ) {
                 healthTxt.text = "0";
             }
         }

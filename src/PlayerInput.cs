@@ -66,7 +66,8 @@ public class PlayerInput : MonoBehaviour {
                             c++;
                         }
                     }
-                    if ( c == 0 ) {
+                    // The count still includes this button, so 1 means it is the camera's last.
+                    if ( c == 1 ) {
                         cameraList.Remove(button.guiCam);
                     }
                 }

@@ -20,7 +20,7 @@ public class pathAction : MonoBehaviour
 
 	void Update()
 	{
-		transform.Rotate (transform.rotation.x, -0.01f, transform.rotation.z);
+		transform.Rotate (0, -0.01f, 0);
 
 		// A findPath request is handled once: the coroutine clears the flag at once, then after
 		// 0.2 s jumps to the stored target point.
