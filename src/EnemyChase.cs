@@ -263,7 +263,7 @@ public class EnemyChase : MonoBehaviour
         useMecanism = true;
         if (!dissolve)
         {
-            yield return new WaitForSeconds(0.01f);
+            yield return new WaitForSeconds(enemyClip.length);
             PainFade.instance.FadeIn();
             useMecanism = false;
         }
@@ -281,7 +281,11 @@ public class EnemyChase : MonoBehaviour
         // The coroutine keeps running after this script is disabled, so it can re-enable it here.
         gameObject.GetComponent<EnemyChase>().enabled = true;
         myNavMeshAgent.enabled = true;
-        GetComponent<Animation>().Play("walk");
+        // Only the enemies with legacy Animation have a walk clip; Animator enemies go on as they are.
+        if (GetComponent<Animation>())
+        {
+            GetComponent<Animation>().Play("walk");
+        }
         // Re-rolls the villager to chase after the previous one is handled.
         Enbl();
     }
@@ -339,9 +343,9 @@ public class EnemyChase : MonoBehaviour
     /// </summary>
     public void checkForVillager(int villagerIndex)
     {
-        useMecanism = true;
         if (PlayerPrefs.GetInt(myTransform.name) == villagerIndex)
         {
+            useMecanism = true;
             GetComponent<EnemyChase>().enabled = false;
             GetComponent<NavMeshObstacle>().enabled = false;
             myNavMeshAgent.enabled = false;

@@ -88,8 +88,9 @@ public class InterstitialAdForPlay : MonoBehaviour
 
 	public void HandleInterstitialClosed(object sender, System.EventArgs args)
 	{	
-		AdRequest request = createAdRequest ();
-		interstitial.LoadAd (request);
+		// A shown interstitial cannot load again, so a new one is made for the next ad.
+		interstitial.Destroy ();
+		RequestInterstitial ();
 
 		SceneManager.LoadSceneAsync ("LevelScene");
 	}

@@ -87,8 +87,9 @@ public class InterstitialdForLvlClick : MonoBehaviour
 
 	public void HandleInterstitialClosed(object sender, System.EventArgs args)
 	{	
-		AdRequest request = createAdRequest ();
-		interstitial.LoadAd (request);
+		// A shown interstitial cannot load again, so a new one is made for the next ad.
+		interstitial.Destroy ();
+		RequestInterstitial ();
 
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync ("LoadingScene");
 	}

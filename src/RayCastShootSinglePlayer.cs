@@ -117,13 +117,15 @@ public class RayCastShootSinglePlayer : MonoBehaviour {
                     pointerRed.SetActive(false);
                     pointerBlack.SetActive(true);
                 }
-                // This ray reuses hit, so whenever it finds a platform, hit.point below is the
-                // platform point rather than the target point. Nothing in this class resets
-                // InOutRange to false.
-                if ( Physics.Raycast(fpsCamTransform, fpsCam.transform.forward, out hit, Mathf.Infinity, PlateformInputMask) ) {
+                // Whenever this ray finds a platform, hit.point below is the platform point rather
+                // than the target point; a miss keeps the target hit.
+                if ( Physics.Raycast(fpsCamTransform, fpsCam.transform.forward, out RaycastHit plateformHit, Mathf.Infinity, PlateformInputMask) ) {
+                    hit = plateformHit;
                     Debug.DrawRay(fpsCamTransform, fpsCam.transform.forward * hit.distance, Color.red);
                     InOutRange = true;
                     pointerBlack.SetActive(true);
+                } else {
+                    InOutRange = false;
                 }
             }
         }
@@ -155,8 +157,8 @@ public class RayCastShootSinglePlayer : MonoBehaviour {
                 BulletSpawner.transform.LookAt(GetCenterOfScreen());
                 GameObject currentBullet = (GameObject)Instantiate(Bullet, BulletSpawner.transform.position, BulletSpawner.transform.rotation);
                 // With the target ray on and GameplayController's counter at 1, this shot becomes
-                // the finishing shot: the hands are hidden, time runs at half speed, and the fire
-                // button is hidden.
+                // the finishing shot: the hands are hidden, time runs at half speed, the bullet
+                // flies at speed 10, and the fire button is hidden.
                 if ( InRange && GameplayController.instance.Bulletcounter == 1 ) {
                     lastBullet = true;
                     Hand[0].GetComponent<SkinnedMeshRenderer>().enabled = false;
@@ -165,8 +167,7 @@ public class RayCastShootSinglePlayer : MonoBehaviour {
                     StartCoroutine(waitForBulletCamTrue());
                     Speed = 10f;
                     GameplayController.instance.FireBtn.SetActive(false);
-                }
-                if ( InOutRange || InRange ) {
+                } else if ( InOutRange || InRange ) {
                     // Bullet speed by level: levels up to 20 use 50, levels 21 to 50 use 175, and
                     // all other levels use 75.
                     if ( TheGameController.instance.LevelNumber <= 20 ) {

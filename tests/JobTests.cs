@@ -36,6 +36,10 @@ public class JobTests : GameTest
 		InterstitialAdForPlay.instance.ShowInterstitial(0);
 		Host.Frame(Step);
 		Assert.Equal("LevelScene", Scene);
+		// A closed ad is used up: the next one is a new ad.
+		var shown = Field<InterstitialAd>(InterstitialAdForPlay.instance, "interstitial");
+		InterstitialAdForPlay.instance.HandleInterstitialClosed(shown, System.EventArgs.Empty);
+		Assert.NotSame(shown, Field<InterstitialAd>(InterstitialAdForPlay.instance, "interstitial"));
 	}
 
 	[Fact]
@@ -101,6 +105,9 @@ public class JobTests : GameTest
 		Assert.True(AdjustVolumeLevelMap.instance.ClickSource.isPlaying);
 		Host.Frame(Step);
 		Assert.Equal("LoadingScene", Scene);
+		var shown = Field<InterstitialAd>(InterstitialdForLvlClick.instance, "interstitial");
+		InterstitialdForLvlClick.instance.HandleInterstitialClosed(shown, System.EventArgs.Empty);
+		Assert.NotSame(shown, Field<InterstitialAd>(InterstitialdForLvlClick.instance, "interstitial"));
 	}
 
 	[Fact]
@@ -161,6 +168,15 @@ public class JobTests : GameTest
 		Run(0.3f);
 		Assert.False(gun.InRange);
 		Assert.False(Field<GameObject>(gun, "pointerRed").activeSelf);
+		// Neither a zombie nor a platform in the crosshair: the shot gets no push.
+		Press(KeyCode.Space);
+		Assert.Equal(Vector3.zero, BulletScript.instance.GetComponent<Rigidbody>().velocity);
+
+		// A zombie with no platform behind it: the shot still flies at the zombie.
+		GameObject.Find("Wall").SetActive(false);
+		AimAt(Torso(Zombie()).position);
+		Press(KeyCode.Space);
+		Assert.InRange(BulletScript.instance.GetComponent<Rigidbody>().velocity.z, 49, 50);
 	}
 
 	[Fact]
@@ -224,6 +240,15 @@ public class JobTests : GameTest
 		PainFade.instance.FadeIn();
 		Run(0.32f);
 		Assert.Equal(0.9f, PainFade.instance.PlayerHealthProgressBar.fillAmount, 4);
+
+		// Seed 2 spawns only fat zombies, all after villager 0: each bites once for each attack clip.
+		Host.Reset();
+		UnityEngine.Random.InitState(2);
+		OpenLevel("City", 35);
+		bars = Spawner21To50.instance.Villagers.Select(v => v.GetComponent<HumanHealth>().HealthBar).ToArray();
+		Assert.True(RunUntil(() => bars[0].fillAmount < 1, 20));
+		Run(0.5f);
+		Assert.Equal(0.75f, bars[0].fillAmount);
 	}
 
 	[Fact]
@@ -240,8 +265,11 @@ public class JobTests : GameTest
 		Assert.True(RunUntil(() => pain.PlayerHealthProgressBar.fillAmount < 1, 0.32f));
 		Assert.Equal(0.95f, pain.PlayerHealthProgressBar.fillAmount, 4);
 		Assert.True(AdjustVolumeGamePlay.instance.SoundSource[2].isPlaying);
+		// One bite for each attack clip.
+		Run(0.6f);
+		Assert.Equal(0.95f, pain.PlayerHealthProgressBar.fillAmount, 4);
 		Assert.False(pain.isGameOver);
-		Assert.True(RunUntil(() => pain.isGameOver, 5));
+		Assert.True(RunUntil(() => pain.isGameOver, 25));
 		Assert.Equal(0, flash.color.a);
 
 		RayCastShootSinglePlayer.instance.ReloadButton.SetActive(true);

@@ -118,6 +118,7 @@ public class RuleTests : GameTest
 
 		GameplayController.instance.Bulletcounter = 1;
 		gun.GenerateBullet();
+		Assert.Equal(10, BulletScript.instance.GetComponent<Rigidbody>().velocity.magnitude, 3);
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.All(Field<GameObject[]>(gun, "Hand"), h => Assert.False(h.GetComponent<SkinnedMeshRenderer>().enabled));
 		Assert.False(GameplayController.instance.FireBtn.activeSelf);
@@ -239,10 +240,13 @@ public class RuleTests : GameTest
 		Assert.False(body.enabled);
 		Assert.Single(spawner.Villagers);
 		Assert.Equal(new[] { false, true, true }, zombies.Select(z => z.enabled));
+		// The other villager's zombies are not held busy.
+		Assert.Equal(new[] { true, false, false }, zombies.Select(z => z.useMecanism));
 		Run(5.1f);
+		// An Animator zombie, with no legacy walk clip, also goes on to pick a villager.
 		EnemyChase zombie = zombies[0];
+		Assert.Null(zombie.GetComponent<Animation>());
 		Assert.True(zombie.enabled);
-		Assert.True(zombie.GetComponent<Animation>().IsPlaying("walk"));
 		Run(0.5f);
 		Assert.Equal(Vector3.Distance(zombie.transform.position, spawner.Villagers[0].transform.position), zombie.distance, 0.1f);
 	}

@@ -27,6 +27,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad network" });
 		public bool IsLoaded() => false;
 		public void Show() { }
+		public void Destroy() { }
 	}
 
 	public class AdSize
