@@ -88,11 +88,11 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].clip = zombieDeathClip;
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
 
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, transform.position, HeadShootText.transform.rotation) as GameObject;
+                    GameObject levelCompleteTxt = Instantiate(HeadShootText, transform.position, HeadShootText.transform.rotation);
                     Destroy(levelCompleteTxt, 1f);
                     GameplayController.instance.EnemyDieCounter++;
                     GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
 
                     // Parenting the blood to the hit part makes it follow the body as it animates
                     // or falls.
@@ -110,7 +110,7 @@ public class BulletScript : MonoBehaviour
                     Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                     for (int i = 0; i <= body_collider.Length - 1; i++)
                     {
-                        body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                        body_collider[i].gameObject.tag = "crackzombie";
                     }
 
                     // Making the rigidbody kinematic freezes the bullet where it hit, while its
@@ -130,12 +130,12 @@ public class BulletScript : MonoBehaviour
 
                     // Unlike the first range, the text spawns at the target's position with the
                     // bullet's rotation.
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation) as GameObject;
+                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation);
                     Destroy(levelCompleteTxt, 1f);
                     GameplayController.instance.EnemyDieCounter++;
                     GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
 
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
 
                     blood.transform.SetParent(target.transform);
 
@@ -152,14 +152,14 @@ public class BulletScript : MonoBehaviour
                             Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                             for (int i = 0; i <= body_collider.Length - 1; i++)
                             {
-                                body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                                body_collider[i].gameObject.tag = "crackzombie";
                             }
                         }
                         else
                         {
                             // The effect is stored in temp so waitForDestroyEnemy can remove it
                             // early and turn off BulletCamera.
-                            temp = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation) as GameObject;
+                            temp = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation);
                             // Destroying the root removes the whole enemy at once, so no death
                             // animation runs on this path.
                             Destroy(target.transform.root.gameObject);
@@ -168,14 +168,14 @@ public class BulletScript : MonoBehaviour
                             Destroy(temp, 2f);
                         }
                     } else if(TheGameController.instance.LevelNumber > 40){
-                        temp = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation) as GameObject;
+                        temp = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation);
                         Destroy(target.transform.root.gameObject);
                         Destroy(temp, 2f);
                     }else if (target.transform.root.gameObject.name.Contains("zombie_fat(Clone)") || target.transform.root.gameObject.name.Contains("zombie_strong(Clone)"))
                     {
                         // This uses the root's transform, while the other effect spawns use the
                         // hit collider's transform.
-                        temp = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation) as GameObject;
+                        temp = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation);
                         Destroy(target.transform.root.gameObject);
                         Destroy(temp, 2f);
                     }
@@ -188,7 +188,7 @@ public class BulletScript : MonoBehaviour
                         for (int i = 0; i <= body_collider.Length - 1; i++)
                         {
 
-                            body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                            body_collider[i].gameObject.tag = "crackzombie";
                         }
 
                         // The 3 s delay leaves time for the death animation before the enemy is
@@ -212,16 +212,16 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].clip = zombieDeathClip;
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
 
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation) as GameObject;
+                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation);
                     Destroy(levelCompleteTxt, 1f);
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
                     target.transform.root.gameObject.GetComponent<Animator>().Play("Death");
                     target.transform.root.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
                     Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                     for (int i = 0; i <= body_collider.Length - 1; i++)
                     {
-                        body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                        body_collider[i].gameObject.tag = "crackzombie";
                     }
 
                     GetComponent<Rigidbody>().isKinematic = true;
@@ -240,16 +240,16 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].clip = zombieDeathClip;
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
 
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation) as GameObject;
+                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation);
                     Destroy(levelCompleteTxt, 1f);
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
                     target.transform.root.gameObject.GetComponent<Animator>().Play("Death");
                     target.transform.root.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
                     Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                     for (int i = 0; i <= body_collider.Length - 1; i++)
                     {
-                        body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                        body_collider[i].gameObject.tag = "crackzombie";
                     }
 
                     GetComponent<Rigidbody>().isKinematic = true;
@@ -296,7 +296,7 @@ public class BulletScript : MonoBehaviour
 
                         if (GameplayController.instance.Bulletcounter == 1)
                         {
-                            GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                            GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                             blood.transform.SetParent(target.transform);
                             // Hides the mesh before BlinkEnemy starts, so the blink begins from
                             // hidden and ends visible.
@@ -318,7 +318,7 @@ public class BulletScript : MonoBehaviour
                         {
                             GameplayController.instance.EnemyDieCounter++;
                             GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
-                            GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                            GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
 
                             blood.transform.SetParent(target.transform);
 
@@ -332,7 +332,7 @@ public class BulletScript : MonoBehaviour
                             Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                             for (int i = 0; i <= body_collider.Length - 1; i++)
                             {
-                                body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                                body_collider[i].gameObject.tag = "crackzombie";
                             }
 
 
@@ -355,7 +355,7 @@ public class BulletScript : MonoBehaviour
                     {
                         GameplayController.instance.EnemyDieCounter++;
                         GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
-                        GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                        GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
 
                         blood.transform.SetParent(target.transform);
 
@@ -368,7 +368,7 @@ public class BulletScript : MonoBehaviour
                         Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                         for (int i = 0; i <= body_collider.Length - 1; i++)
                         {
-                            body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                            body_collider[i].gameObject.tag = "crackzombie";
                         }
 
 
@@ -386,7 +386,7 @@ public class BulletScript : MonoBehaviour
                     // Without a headshot, source 5 is never played, so body kills sound different
                     // from headshots.
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
 
                     if (TheGameController.instance.LevelNumber >= 11 && TheGameController.instance.LevelNumber <= 20)
@@ -398,12 +398,12 @@ public class BulletScript : MonoBehaviour
                             Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                             for (int i = 0; i <= body_collider.Length - 1; i++)
                             {
-                                body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                                body_collider[i].gameObject.tag = "crackzombie";
                             }
                         }
                         else
                         {
-                            temp = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation) as GameObject;
+                            temp = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation);
                             Destroy(target.transform.root.gameObject);
                             Destroy(temp, 2f);
                         }
@@ -412,12 +412,12 @@ public class BulletScript : MonoBehaviour
                         // again restarts the clip.
                         AdjustVolumeGamePlay.instance.SoundSource[6].Play();
                         if(TheGameController.instance.LevelNumber > 40){
-                            temp = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation) as GameObject;
+                            temp = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation);
                             Destroy(target.transform.root.gameObject);
                             Destroy(temp, 2f);
                         } else if (target.transform.root.gameObject.name.Contains("zombie_fat(Clone)") || target.transform.root.gameObject.name.Contains("zombie_strong(Clone)"))
                         {
-                            temp = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation) as GameObject;
+                            temp = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation);
                             Destroy(target.transform.root.gameObject);
                             Destroy(temp, 2f);
                         }
@@ -430,7 +430,7 @@ public class BulletScript : MonoBehaviour
                             for (int i = 0; i <= body_collider.Length - 1; i++)
                             {
 
-                                body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                                body_collider[i].gameObject.tag = "crackzombie";
                             }
 
                             // Matches the headshot path: a delayed root removal so the animation
@@ -450,14 +450,14 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
                     GameplayController.instance.EnemyDieCounter++;
                     GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
                     target.transform.root.gameObject.GetComponent<Animator>().Play("Death");
                     target.transform.root.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
                     Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                     for (int i = 0; i <= body_collider.Length - 1; i++)
                     {
-                        body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                        body_collider[i].gameObject.tag = "crackzombie";
                     }
 
                     GetComponent<Rigidbody>().isKinematic = true;
@@ -478,14 +478,14 @@ public class BulletScript : MonoBehaviour
                         GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
                     }
                     
-                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+                    GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
                     target.transform.root.gameObject.GetComponent<Animator>().Play("Death");
                     target.transform.root.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
                     Collider[] body_collider = target.transform.root.GetChild(1).GetComponentsInChildren<Collider>();
                     for (int i = 0; i <= body_collider.Length - 1; i++)
                     {
-                        body_collider[i].GetComponent<Collider>().gameObject.tag = "crackzombie";
+                        body_collider[i].gameObject.tag = "crackzombie";
                     }
 
                     GetComponent<Rigidbody>().isKinematic = true;
@@ -509,7 +509,7 @@ public class BulletScript : MonoBehaviour
         if (target.gameObject.tag == "Untagged")
         {
             // The hole uses the prefab's own rotation, so it does not align to the surface normal.
-            GameObject bullethole = Instantiate(BulletHole, transform.position, BulletHole.transform.rotation) as GameObject;
+            GameObject bullethole = Instantiate(BulletHole, transform.position, BulletHole.transform.rotation);
 
             Destroy(bullethole, 3f);
             GetComponent<Rigidbody>().isKinematic = true;
@@ -522,7 +522,7 @@ public class BulletScript : MonoBehaviour
         // no 2 s wait and no BulletCamera handling.
         if (hitTag == "crackzombie")
         {
-            GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation) as GameObject;
+            GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
             blood.transform.SetParent(target.transform);
             GetComponent<Rigidbody>().isKinematic = true;
             transform.GetChild(0).gameObject.SetActive(false);

@@ -314,7 +314,7 @@ public class EnemyChase : MonoBehaviour
             nextCheck = Time.time + checkRate;						
             // Any collider on detectionLayer within the radius, not necessarily the target,
             // triggers chasing.
-            hitCollider = Physics.OverlapSphere(myTransform.position, detectionRadious, (int)detectionLayer);	
+            hitCollider = Physics.OverlapSphere(myTransform.position, detectionRadious, detectionLayer);	
             if (hitCollider.Length > 0)
             {
                 if (TheGameController.instance.LevelNumber >= 31 && TheGameController.instance.LevelNumber <= 40)

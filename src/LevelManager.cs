@@ -86,8 +86,8 @@ public class LevelManager : MonoBehaviour
 
 		// Offset between content and button in scroll-rect space; 100 more is taken off so the
 		// button sits below the top edge.
-		tempPos.y = ((Vector2)scrollRect.transform.InverseTransformPoint(contentPanel.position) - 
-			(Vector2)scrollRect.transform.InverseTransformPoint(obj.position)).y;
+		tempPos.y = (scrollRect.transform.InverseTransformPoint(contentPanel.position) - 
+			scrollRect.transform.InverseTransformPoint(obj.position)).y;
 
 		contentPanel.anchoredPosition = tempPos - new Vector2(0f,100);
 		currentHorizontalPosition = scrollRect.horizontalNormalizedPosition;
@@ -101,18 +101,18 @@ public class LevelManager : MonoBehaviour
 		// n highlights button n-1.
 		if (TheGameController.instance.GetLevelnumber () == 0) 
 		{
-			GameObject obj = (GameObject)Instantiate (LevelBtnBorder, LevelButtons [0].transform.position, LevelButtons [0].transform.rotation);
+			GameObject obj = Instantiate (LevelBtnBorder, LevelButtons [0].transform.position, LevelButtons [0].transform.rotation);
 			obj.transform.parent = LevelButtons [0].transform;
-			obj.transform.localScale = new Vector3 (1, 1, 1);
+			obj.transform.localScale = Vector3.one;
 
 			ScrollToLasTUnlockedLevel(LevelButtons[0].GetComponent<RectTransform>());
 
 		}
 		else if(TheGameController.instance.GetLevelnumber () != 100)
 		{
-			GameObject obj = (GameObject)Instantiate (LevelBtnBorder, LevelButtons [TheGameController.instance.GetLevelnumber()-1].transform.position, LevelButtons [TheGameController.instance.GetLevelnumber()-1].transform.rotation);
+			GameObject obj = Instantiate (LevelBtnBorder, LevelButtons [TheGameController.instance.GetLevelnumber()-1].transform.position, LevelButtons [TheGameController.instance.GetLevelnumber()-1].transform.rotation);
 			obj.transform.parent = LevelButtons [TheGameController.instance.GetLevelnumber()-1].transform;
-			obj.transform.localScale = new Vector3 (1, 1, 1);
+			obj.transform.localScale = Vector3.one;
 
 			ScrollToLasTUnlockedLevel(LevelButtons[TheGameController.instance.GetLevelnumber()-1].GetComponent<RectTransform>());
 

@@ -100,7 +100,7 @@ public class PlayerScript1 : MonoBehaviour
 		yield return new WaitForSeconds (0.1f);
 		transform.Rotate (transform.rotation.x, transform.rotation.y, 180);
 
-		GameObject Enemy = (GameObject)Instantiate (enemy , transform.position , enemy.transform.rotation);
+		GameObject Enemy = Instantiate (enemy , transform.position , enemy.transform.rotation);
 		// The new enemy gets a run speed of 4-6, matched on its NavMeshAgent.
 		Enemy.GetComponent<EnemyChase> ().runSpeed = Random.Range (4.0f, 6.0f);
 		Enemy.GetComponent<EnemyChase> ().myNavMeshAgent.speed = Enemy.GetComponent<EnemyChase> ().runSpeed;

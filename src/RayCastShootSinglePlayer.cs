@@ -155,7 +155,7 @@ public class RayCastShootSinglePlayer : MonoBehaviour {
             }
             if ( BulletCounter <= 6 ) {
                 BulletSpawner.transform.LookAt(GetCenterOfScreen());
-                GameObject currentBullet = (GameObject)Instantiate(Bullet, BulletSpawner.transform.position, BulletSpawner.transform.rotation);
+                GameObject currentBullet = Instantiate(Bullet, BulletSpawner.transform.position, BulletSpawner.transform.rotation);
                 // With the target ray on and GameplayController's counter at 1, this shot becomes
                 // the finishing shot: the hands are hidden, time runs at half speed, the bullet
                 // flies at speed 10, and the fire button is hidden.

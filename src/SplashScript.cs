@@ -48,7 +48,7 @@ public class SplashScript : MonoBehaviour
 			if (isAdsLoaded == true) {
 				Debug.Log ("MainMenu 2");
 				isAdsLoaded = false;
-				AsyncOperation asyncOperation =	SceneManager.LoadSceneAsync ("MainMenu"); 
+				SceneManager.LoadSceneAsync ("MainMenu"); 
 			}
 			
 		}
@@ -66,7 +66,7 @@ public class SplashScript : MonoBehaviour
 			if (isAdsLoaded == true) {
 				Debug.Log ("MainMenu 1");
 				isAdsLoaded = false;
-				AsyncOperation asyncOperation =	SceneManager.LoadSceneAsync ("MainMenu"); 
+				SceneManager.LoadSceneAsync ("MainMenu"); 
 			}
 		}
 	}
