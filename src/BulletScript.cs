@@ -20,7 +20,7 @@ public class BulletScript : MonoBehaviour
     /// Spawned destruction effect. waitForDestroyEnemy checks it after two seconds and also
     /// disables BulletCamera when it is still alive.
     /// </summary>
-    GameObject temp;
+    GameObject destroyEffect;
     public GameObject BulletCamera;
     public GameObject BloodParticle;
     public GameObject BulletHole;
@@ -88,8 +88,8 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].clip = zombieDeathClip;
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
 
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, transform.position, HeadShootText.transform.rotation);
-                    Destroy(levelCompleteTxt, 1f);
+                    GameObject headShotText = Instantiate(HeadShootText, transform.position, HeadShootText.transform.rotation);
+                    Destroy(headShotText, 1f);
                     GameplayController.instance.EnemyDieCounter++;
                     GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
                     GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
@@ -130,8 +130,8 @@ public class BulletScript : MonoBehaviour
 
                     // Unlike the first range, the text spawns at the target's position with the
                     // bullet's rotation.
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation);
-                    Destroy(levelCompleteTxt, 1f);
+                    GameObject headShotText = Instantiate(HeadShootText, target.transform.position, transform.rotation);
+                    Destroy(headShotText, 1f);
                     GameplayController.instance.EnemyDieCounter++;
                     GameplayController.instance.EnemyCountText.text = GameplayController.instance.EnemyDieCounter.ToString();
 
@@ -157,27 +157,27 @@ public class BulletScript : MonoBehaviour
                         }
                         else
                         {
-                            // The effect is stored in temp so waitForDestroyEnemy can remove it
-                            // early and turn off BulletCamera.
-                            temp = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation);
+                            // The effect is stored in destroyEffect so waitForDestroyEnemy can remove
+                            // it early and turn off BulletCamera.
+                            destroyEffect = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation);
                             // Destroying the root removes the whole enemy at once, so no death
                             // animation runs on this path.
                             Destroy(target.transform.root.gameObject);
-                            // Removes the effect after 2 s. This can race with
-                            // waitForDestroyEnemy, which also waits 2 s and checks temp for null.
-                            Destroy(temp, 2f);
+                            // Removes the effect after 2 s. This can race with waitForDestroyEnemy,
+                            // which also waits 2 s and checks destroyEffect for null.
+                            Destroy(destroyEffect, 2f);
                         }
                     } else if(TheGameController.instance.LevelNumber > 40){
-                        temp = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation);
+                        destroyEffect = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation);
                         Destroy(target.transform.root.gameObject);
-                        Destroy(temp, 2f);
+                        Destroy(destroyEffect, 2f);
                     }else if (target.transform.root.gameObject.name.Contains("zombie_fat(Clone)") || target.transform.root.gameObject.name.Contains("zombie_strong(Clone)"))
                     {
                         // This uses the root's transform, while the other effect spawns use the
                         // hit collider's transform.
-                        temp = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation);
+                        destroyEffect = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation);
                         Destroy(target.transform.root.gameObject);
-                        Destroy(temp, 2f);
+                        Destroy(destroyEffect, 2f);
                     }
                     else
                     {
@@ -212,8 +212,8 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].clip = zombieDeathClip;
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
 
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation);
-                    Destroy(levelCompleteTxt, 1f);
+                    GameObject headShotText = Instantiate(HeadShootText, target.transform.position, transform.rotation);
+                    Destroy(headShotText, 1f);
                     GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
                     target.transform.root.gameObject.GetComponent<Animator>().Play("Death");
@@ -240,8 +240,8 @@ public class BulletScript : MonoBehaviour
                     AdjustVolumeGamePlay.instance.SoundSource[6].clip = zombieDeathClip;
                     AdjustVolumeGamePlay.instance.SoundSource[6].Play();
 
-                    GameObject levelCompleteTxt = Instantiate(HeadShootText, target.transform.position, transform.rotation);
-                    Destroy(levelCompleteTxt, 1f);
+                    GameObject headShotText = Instantiate(HeadShootText, target.transform.position, transform.rotation);
+                    Destroy(headShotText, 1f);
                     GameObject blood = Instantiate(BloodParticle, transform.position, BloodParticle.transform.rotation);
                     blood.transform.SetParent(target.transform);
                     target.transform.root.gameObject.GetComponent<Animator>().Play("Death");
@@ -403,23 +403,23 @@ public class BulletScript : MonoBehaviour
                         }
                         else
                         {
-                            temp = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation);
+                            destroyEffect = Instantiate(DestroyHulkPrefab, target.transform.position, target.transform.rotation);
                             Destroy(target.transform.root.gameObject);
-                            Destroy(temp, 2f);
+                            Destroy(destroyEffect, 2f);
                         }
                     } else {
                         // In levels 21 to 50, source 6 was already started above. Calling Play
                         // again restarts the clip.
                         AdjustVolumeGamePlay.instance.SoundSource[6].Play();
                         if(TheGameController.instance.LevelNumber > 40){
-                            temp = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation);
+                            destroyEffect = Instantiate(DestroyHulkPrefab_Night, target.transform.position, target.transform.rotation);
                             Destroy(target.transform.root.gameObject);
-                            Destroy(temp, 2f);
+                            Destroy(destroyEffect, 2f);
                         } else if (target.transform.root.gameObject.name.Contains("zombie_fat(Clone)") || target.transform.root.gameObject.name.Contains("zombie_strong(Clone)"))
                         {
-                            temp = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation);
+                            destroyEffect = Instantiate(DestroyHulkPrefab, target.transform.root.position, target.transform.root.rotation);
                             Destroy(target.transform.root.gameObject);
-                            Destroy(temp, 2f);
+                            Destroy(destroyEffect, 2f);
                         }
                         else
                         {
@@ -556,20 +556,20 @@ public class BulletScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The 2 s delay lets the effects and sounds play before the bullet goes. The camera and temp
-    /// are cleared only if an effect is still alive.
+    /// The 2 s delay lets the effects and sounds play before the bullet goes. The camera and
+    /// destroyEffect are cleared only if an effect is still alive.
     /// </summary>
     IEnumerator waitForDestroyEnemy()
     {
         yield return new WaitForSeconds(2f);
         // Unity's overloaded null check is also true for objects already destroyed, such as an
         // effect removed by its own 2 s timer.
-        if (temp != null)
+        if (destroyEffect != null)
         {
             // BulletCamera is turned off only in this case, so a bullet that spawned no effect
             // leaves it as it was.
             BulletCamera.SetActive(false);
-            Destroy(temp.gameObject);
+            Destroy(destroyEffect.gameObject);
 
         }
         Destroy(transform.gameObject);

@@ -42,8 +42,8 @@ public class EnemyChase : MonoBehaviour
     public AnimationClip enemyClip;
     public GameObject RadarPos;
     public GameObject eyes;
-    Transform temp;
-    int k;
+    Transform myVillager;
+    int myVillagerIndex;
 
     public Material dissolvematerial;
     float sliceAmount;
@@ -88,17 +88,17 @@ public class EnemyChase : MonoBehaviour
 	public void Enbl(){
 		if(Spawner21To50.instance.Villagers.Length > 0){
 			if (TheGameController.instance.LevelNumber >= 31) {
-				// Random.Range with int bounds excludes the upper bound, so k is always a valid
-				// index into Villagers.
-				k = Random.Range (0, Spawner21To50.instance.Villagers.Length);
-				temp = Spawner21To50.instance.Villagers [k].transform;
+				// Random.Range with int bounds excludes the upper bound, so myVillagerIndex is always
+				// a valid index into Villagers.
+				myVillagerIndex = Random.Range (0, Spawner21To50.instance.Villagers.Length);
+				myVillager = Spawner21To50.instance.Villagers [myVillagerIndex].transform;
 			}
 			myTransform=transform;
 			myNavMeshAgent=myTransform.GetComponent<NavMeshAgent>();
 			// Stores the chosen villager index under this enemy's object name so checkForVillager
 			// can later match it; enemies sharing a name overwrite each other's entry. Below level
-			// 31, k keeps its previous value, 0 by default.
-			PlayerPrefs.SetInt(myTransform.name,k);
+			// 31, myVillagerIndex keeps its previous value, 0 by default.
+			PlayerPrefs.SetInt(myTransform.name,myVillagerIndex);
 	        myNavMeshAgent.speed=runSpeed;
 			// Only runs when at least one villager exists; with none, myTransform and the speed
 			// settings stay unset until Start.
@@ -157,8 +157,8 @@ public class EnemyChase : MonoBehaviour
         // keeps its old value.
         if (TheGameController.instance.LevelNumber >= 31 && TheGameController.instance.LevelNumber <= 40)
         {
-			if (temp) {
-				distance = Vector3.Distance (transform.position, temp.transform.position);
+			if (myVillager) {
+				distance = Vector3.Distance (transform.position, myVillager.transform.position);
 			}
         }
         else
@@ -230,11 +230,11 @@ public class EnemyChase : MonoBehaviour
                     myNavMeshAgent.enabled = false;
                     if (gameObject.name.Contains("zombie_fat(Clone)") || gameObject.name.Contains("zombie_strong(Clone)"))
                     {
-                        if (temp != null)
+                        if (myVillager != null)
                         {
                             // Stops the villager's path following so it stands still while bitten.
-                            temp.GetComponent<HumanPathFollow>().enabled = false;
-                            temp.GetComponent<Animation>().Play("idle");
+                            myVillager.GetComponent<HumanPathFollow>().enabled = false;
+                            myVillager.GetComponent<Animation>().Play("idle");
                         }
                         GetComponent<Animation>().Play("attack1");
                         StartCoroutine(WaitForAttackAnim());
@@ -244,10 +244,10 @@ public class EnemyChase : MonoBehaviour
                     }
                     else
                     {
-                        if (temp != null)
+                        if (myVillager != null)
                         {
-                            temp.GetComponent<HumanPathFollow>().enabled = false;
-                            temp.GetComponent<Animation>().Play("idle");
+                            myVillager.GetComponent<HumanPathFollow>().enabled = false;
+                            myVillager.GetComponent<Animation>().Play("idle");
                         }
                         GetComponent<Animator>().SetBool("attack", true);
                         StartCoroutine(WaitForHumanHelthcount());
@@ -291,7 +291,7 @@ public class EnemyChase : MonoBehaviour
     }
     IEnumerator WaitForHumanHelthcount()
     {
-        temp.GetComponent<HumanHealth>().HealthCount();
+        myVillager.GetComponent<HumanHealth>().HealthCount();
         useMecanism = true;
         yield return new WaitForSeconds(enemyClip.length);
         useMecanism = false;
@@ -319,11 +319,11 @@ public class EnemyChase : MonoBehaviour
             {
                 if (TheGameController.instance.LevelNumber >= 31 && TheGameController.instance.LevelNumber <= 40)
                 {
-					if (temp) {
+					if (myVillager) {
 						// Warp to the current position resets the agent's path before the new
 						// destination is set.
 						myNavMeshAgent.Warp (transform.position);
-						myNavMeshAgent.SetDestination (temp.position);
+						myNavMeshAgent.SetDestination (myVillager.position);
 					}
                 }
                 else

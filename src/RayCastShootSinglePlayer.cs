@@ -103,12 +103,12 @@ public class RayCastShootSinglePlayer : MonoBehaviour {
         // lag by up to 0.25 s at the default rate.
         if ( Time.time > nextFire ) {
             nextFire = Time.time + fireRate;
-            Vector3 fpsCamTransform = fpsCam.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
+            Vector3 rayOrigin = fpsCam.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
             // Once the slow-motion last shot has started, aiming stops updating, so InRange and
             // hit keep their last values.
             if ( !lastBullet ) {
-                Debug.DrawRay(fpsCamTransform, fpsCam.transform.forward * hit.distance, Color.green);
-                if ( Physics.Raycast(fpsCamTransform, fpsCam.transform.forward, out hit, Mathf.Infinity, touchInputMask) ) {
+                Debug.DrawRay(rayOrigin, fpsCam.transform.forward * hit.distance, Color.green);
+                if ( Physics.Raycast(rayOrigin, fpsCam.transform.forward, out hit, Mathf.Infinity, touchInputMask) ) {
                     InRange = true;
                     pointerRed.SetActive(true);
                     pointerBlack.SetActive(false);
@@ -119,9 +119,9 @@ public class RayCastShootSinglePlayer : MonoBehaviour {
                 }
                 // Whenever this ray finds a platform, hit.point below is the platform point rather
                 // than the target point; a miss keeps the target hit.
-                if ( Physics.Raycast(fpsCamTransform, fpsCam.transform.forward, out RaycastHit plateformHit, Mathf.Infinity, PlateformInputMask) ) {
-                    hit = plateformHit;
-                    Debug.DrawRay(fpsCamTransform, fpsCam.transform.forward * hit.distance, Color.red);
+                if ( Physics.Raycast(rayOrigin, fpsCam.transform.forward, out RaycastHit platformHit, Mathf.Infinity, PlateformInputMask) ) {
+                    hit = platformHit;
+                    Debug.DrawRay(rayOrigin, fpsCam.transform.forward * hit.distance, Color.red);
                     InOutRange = true;
                     pointerBlack.SetActive(true);
                 } else {

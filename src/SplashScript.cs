@@ -9,12 +9,12 @@ public class SplashScript : MonoBehaviour
 	public Text LoadingText;
 	public int Count;
 	public GameObject[] LoadingImage;
-	bool isAdsLoaded;
+	bool canLoadMenu;
 
 
 	void Start()
 	{
-		isAdsLoaded = true;
+		canLoadMenu = true;
 		Count = 0;
 		LoadingText.text = Count + " %";
 		StartCoroutine (LoadingCounter ());
@@ -45,9 +45,9 @@ public class SplashScript : MonoBehaviour
 		else
 		{		
 			// The flag guards against a second async load of MainMenu once Count reaches 100.
-			if (isAdsLoaded == true) {
+			if (canLoadMenu == true) {
 				Debug.Log ("MainMenu 2");
-				isAdsLoaded = false;
+				canLoadMenu = false;
 				SceneManager.LoadSceneAsync ("MainMenu"); 
 			}
 			
@@ -63,9 +63,9 @@ public class SplashScript : MonoBehaviour
 		if(Count < 100){
 			StartCoroutine (LoadingCounter());
 		}else{
-			if (isAdsLoaded == true) {
+			if (canLoadMenu == true) {
 				Debug.Log ("MainMenu 1");
-				isAdsLoaded = false;
+				canLoadMenu = false;
 				SceneManager.LoadSceneAsync ("MainMenu"); 
 			}
 		}
