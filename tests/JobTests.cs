@@ -10,7 +10,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_splash_counts_to_100_or_its_bar_fills_and_MainMenu_loads_once()
+	public void Splash_counts_to_100_or_its_bar_fills_and_MainMenu_loads_once()
 	{
 		// Seed 7: the count reaches 100 first; seed 17: the bar fills first.
 		foreach (var (seed, text, fill) in new[] { (7, "100", 0.99f), (17, "95", 1f) })
@@ -30,7 +30,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_main_menu_Play_loads_the_level_map_when_no_ad_is_loaded()
+	public void Main_menu_Play_loads_the_level_map_when_no_ad_is_loaded()
 	{
 		Open("MainMenu");
 		InterstitialAdForPlay.instance.ShowInterstitial(0);
@@ -43,7 +43,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_level_map_gives_coins_once_highlights_the_current_level_and_goes_back()
+	public void Level_map_gives_coins_once_highlights_the_current_level_and_goes_back()
 	{
 		Open("LevelScene");
 		LevelManager map = LevelManager.instance;
@@ -72,7 +72,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_level_button_sets_up_the_mission_and_animates_the_panels()
+	public void Level_button_sets_up_the_mission_and_animates_the_panels()
 	{
 		Open("LevelScene");
 		PlayerPrefs.SetInt("BulletCounter", 7);
@@ -98,7 +98,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_mission_Play_goes_through_the_level_click_ad_to_the_loading_screen()
+	public void Mission_Play_goes_through_the_level_click_ad_to_the_loading_screen()
 	{
 		Open("LevelScene");
 		LevelManager.instance.LoadLevel();
@@ -111,7 +111,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_loading_screen_shows_the_banner_sets_the_volume_counts_and_loads_the_level()
+	public void Loading_screen_shows_the_banner_sets_the_volume_counts_and_loads_the_level()
 	{
 		PlayerPrefs.SetFloat("Musics", 0.3f);
 		Open("LoadingScene", 5);
@@ -126,7 +126,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_mouse_turns_the_player_and_pitches_the_camera_within_its_limits()
+	public void Mouse_turns_the_player_and_pitches_the_camera_within_its_limits()
 	{
 		Open("GamePlayScene", 5);
 		PlayerScript player = PlayerScript.instance;
@@ -142,7 +142,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_player_spawns_by_level_and_a_recoil_kicks_the_camera_by_at_least_50_degrees()
+	public void Player_spawns_by_level_and_a_recoil_kicks_the_camera_by_at_least_50_degrees()
 	{
 		Open("CityView", 45);
 		PlayerScript player = PlayerScript.instance;
@@ -153,7 +153,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_crosshair_turns_red_on_a_zombie_and_Space_fires_at_it()
+	public void Crosshair_turns_red_on_a_zombie_and_Space_fires_at_it()
 	{
 		Open("GamePlayScene", 5);
 		var gun = RayCastShootSinglePlayer.instance;
@@ -180,7 +180,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_head_shot_kills_with_sound_text_counters_and_death()
+	public void Head_shot_kills_with_sound_text_counters_and_death()
 	{
 		Open("GamePlayScene", 5);
 		PlayerPrefs.SetInt("LevelEnemy", 3);
@@ -196,7 +196,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_a_hit_enemy_dissolves_and_is_removed()
+	public void A_hit_enemy_dissolves_and_is_removed()
 	{
 		Open("Warehouse", 60);
 		GameObject zombie = HeadShot();
@@ -208,7 +208,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_zombie_chases_the_player_attacks_in_reach_and_its_ray_hurts()
+	public void Zombie_chases_the_player_attacks_in_reach_and_its_ray_hurts()
 	{
 		Open("GamePlayScene", 5);
 		EnemyChase chase = Zombie().GetComponent<EnemyChase>();
@@ -223,7 +223,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_hostage_zombies_spawn_in_the_speed_range_and_bite_a_villager()
+	public void Hostage_zombies_spawn_in_the_speed_range_and_bite_a_villager()
 	{
 		OpenLevel("City", 35);
 		EnemyChase[] zombies = Chasers();
@@ -252,7 +252,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_fat_zombie_bites_flash_drain_the_bar_and_end_the_game_then_the_reload_hides_and_zombies_bite()
+	public void Fat_zombie_bites_flash_drain_the_bar_and_end_the_game_then_the_reload_hides_and_zombies_bite()
 	{
 		OpenLevel("City", 44);
 		PainFade pain = PainFade.instance;
@@ -279,7 +279,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_walker_snaps_to_its_nearest_point_follows_the_path_and_turns_into_a_zombie()
+	public void Walker_snaps_to_its_nearest_point_follows_the_path_and_turns_into_a_zombie()
 	{
 		Open("GamePlayScene", 5);
 		GameObject path = Scenes.Root("Path1");
@@ -308,7 +308,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_story_waits_for_the_gate_fades_to_City_and_the_landing_starts_the_game()
+	public void Story_waits_for_the_gate_fades_to_City_and_the_landing_starts_the_game()
 	{
 		OpenLevel("Storymode", 21);
 		Transform ride = GameObject.Find("Ride").transform;
@@ -329,7 +329,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_bounce_floats_spawns_the_box_after_the_last_point_and_starts_the_level_on_landing()
+	public void Bounce_floats_spawns_the_box_after_the_last_point_and_starts_the_level_on_landing()
 	{
 		GameObject thing = Scenes.Root("Bounce");
 		thing.AddComponent<Collider>();
@@ -361,7 +361,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_night_story_sets_its_flag_at_the_last_point()
+	public void Night_story_sets_its_flag_at_the_last_point()
 	{
 		GameObject rider = Scenes.Root("NightRider");
 		rider.AddComponent<Collider>();
@@ -377,7 +377,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_enemy_health_takes_damage_then_dies_and_is_removed()
+	public void Enemy_health_takes_damage_then_dies_and_is_removed()
 	{
 		GameObject enemy = Scenes.Root("Enemy");
 		enemy.AddComponent<Animator>();
@@ -401,7 +401,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_screen_effects_type_tilt_place_and_remove_themselves()
+	public void Screen_effects_type_tilt_place_and_remove_themselves()
 	{
 		GameObject screen = Scenes.Root("Screen");
 		var typed = Scenes.Add<Text>(Scenes.Child(screen, "Typed"));
