@@ -55,13 +55,13 @@ public class BulletScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Tag checks are separate ifs, not else-ifs. Kill branches retag the body's colliders, so the
-    /// dead-body check reads the tag the collider had when it was hit.
+    /// Tag checks are separate ifs, not else-ifs. Kill branches retag the body's colliders, so each
+    /// check reads the tag the collider had when it was hit.
     /// </summary>
     void OnCollisionEnter(Collision target)
     {
         string hitTag = target.gameObject.tag;
-        if (target.gameObject.tag == "Head")
+        if (hitTag == "Head")
         {
             // Out of range, a headshot does nothing to the enemy. The bullet only stops and
             // removes itself.
@@ -274,7 +274,7 @@ public class BulletScript : MonoBehaviour
 
         // Body hits. In levels 1 to 10 the kill logic depends on the saved counter reaching the
         // enemy total.
-        if (target.gameObject.tag == "Enemy")
+        if (hitTag == "Enemy")
         {
             if (RayCastShootSinglePlayer.instance.InRange)
             {
@@ -506,7 +506,7 @@ public class BulletScript : MonoBehaviour
             }
         }
         // Untagged colliders are treated as scenery: they get a bullet hole that lasts 3 s.
-        if (target.gameObject.tag == "Untagged")
+        if (hitTag == "Untagged")
         {
             // The hole uses the prefab's own rotation, so it does not align to the surface normal.
             GameObject bullethole = Instantiate(BulletHole, transform.position, BulletHole.transform.rotation);
