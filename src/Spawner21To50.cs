@@ -26,9 +26,10 @@ public class Spawner21To50 : MonoBehaviour
 			Transform point = SpawnPoints [i % SpawnPoints.Length];
 			GameObject zombie = Instantiate (ZombiePrefabs [Random.Range (0, ZombiePrefabs.Length)], point.position, point.rotation);
 			zombie.name += i;
-			zombie.GetComponent<EnemyChase> ().runSpeed = Random.Range (LevelManager.instance.MinEnemyRunSpeed, LevelManager.instance.MaxEnemyRunSpeed);
-			zombie.GetComponent<EnemyChase> ().myNavMeshAgent.speed = zombie.GetComponent<EnemyChase> ().runSpeed;
-			zombie.GetComponent<EnemyChase> ().Enbl ();
+			EnemyChase chase = zombie.GetComponent<EnemyChase> ();
+			chase.runSpeed = Random.Range (LevelManager.instance.MinEnemyRunSpeed, LevelManager.instance.MaxEnemyRunSpeed);
+			chase.myNavMeshAgent.speed = chase.runSpeed;
+			chase.Enbl ();
 		}
 	}
 
