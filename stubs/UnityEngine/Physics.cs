@@ -104,8 +104,6 @@ namespace UnityEngine
 					}
 				body.transform.position += dir * distance;
 			}
-			all = Colliders();
-			bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
