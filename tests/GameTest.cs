@@ -51,7 +51,16 @@ public abstract class GameTest
 		for (float t = 0; t < seconds - 1e-4f; t += Step) Host.Frame(Step);
 	}
 
-	protected static bool RunUntil(Func<bool> done, float seconds = 30) => Host.RunUntil(done, seconds, Step);
+	/// <summary>Runs frames until the condition holds; false if it never did.</summary>
+	protected static bool RunUntil(Func<bool> done, float seconds = 30)
+	{
+		for (float t = 0; t < seconds; t += Step)
+		{
+			if (done()) return true;
+			Host.Frame(Step);
+		}
+		return done();
+	}
 	protected static string Scene => SceneManager.GetActiveScene().name;
 	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 	protected static bool State(Animator animator, string state) => animator.GetCurrentAnimatorStateInfo(0).IsName(state);
